@@ -1,0 +1,74 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+using DevExpress.Skins;
+using DevExpress.UserSkins;
+using DevExpress.XtraWaitForm;
+using System.Diagnostics;
+using System.IO;
+using System.Net.NetworkInformation;
+
+namespace AutoUpdate
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            BonusSkins.Register();          //스킨 적용
+            SkinManager.EnableFormSkins();
+            UserLookAndFeel.Default.SetSkinStyle("DevExpress Style");
+
+            string inipath = Directory.GetCurrentDirectory() + "\\Version.ini";
+
+            AppConfig.ConnectString = @"Server= db.update-server.example,14331;database=ELNONIA;uid=<DB_USER>;pwd=<DB_PASSWORD>";
+
+            AppConfig.CurrentVersion = Cini.IniRead("CONFIG", "Version", @inipath);
+
+
+
+            string sql = "";
+            sql += " SELECT TOP 1 * FROM tVer ";
+            sql += " ORDER BY V_i DESC";
+
+
+            DataTable dt = DatabaseHelper.GetVersiondT(sql);
+            AppConfig.NewVersion = dt.Rows[0]["V_Ver"].ToString();
+            AppConfig.FtpUrl = dt.Rows[0]["V_Url"].ToString();
+
+            if (AppConfig.CurrentVersion != AppConfig.NewVersion)
+            {
+                Process[] ps = Process.GetProcesses();
+                foreach (Process p in ps)
+                {
+                    if (p.ProcessName.StartsWith("YR_Note"))
+                    {
+                        p.Kill();
+                    }
+                }
+
+                Application.Run(new fm_AutoUpdate());
+
+            }
+            else
+            {
+                Process[] ps = Process.GetProcesses();
+                foreach (Process p in ps)
+                {
+                    if (p.ProcessName.StartsWith("YR_BC_Management"))
+                    {
+                        MessageBox.Show("이미 프로그램이 실행되어 있습니다.");
+                        return;
+                    }
+                }
+
+                ProcessStartInfo start = new ProcessStartInfo("C:\\YR_BC_Management\\YR_BC_Management.exe");
+                System.Diagnostics.Process.Start(start);
+            }
+        }
+    }
+}
