@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using DevExpress.UserSkins;
-using DevExpress.XtraWaitForm;
 using System.Diagnostics;
 using System.IO;
 using System.Net.NetworkInformation;
