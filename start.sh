@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build -nologo -v q stubs/YR_BC_Management/YR_BC_Management.csproj
 dotnet build -nologo -v q AutoUpdate.csproj
-. stubs/services.sh
+. ./services.sh
 exe=$PWD/bin/Debug/net48/AutoUpdate.exe
 cd "$INSTALL"
 if [ -n "${DISPLAY:-}" ]; then mono "$exe"; else xvfb-run -a mono "$exe"; fi

@@ -7,7 +7,6 @@ each batch for real on SQLite, so every answer is computed from the stored data.
 Listens on 127.0.0.1:14331. At start it runs the .sql files given, in order, on the data file.
 """
 import re
-import socket
 import socketserver
 import sqlite3
 import struct
