@@ -15,7 +15,7 @@ namespace AutoUpdate.Tests
         }
 
         [Fact]
-        public void ReadingGivesTheNewestVersionRowsAndValues()
+        public void ReadingGivesTheNewestVersionRowsAndValuesOfACommittedBatch()
         {
             Assert.True(DatabaseHelper.Execute("INSERT INTO tVer (V_Ver, V_Url) VALUES ('read-1', 'u1'); INSERT INTO tVer (V_Ver, V_Url) VALUES ('read-2', 'u2')"));
 
@@ -39,14 +39,6 @@ namespace AutoUpdate.Tests
                 Assert.Equal(0, dt.Rows.Count);
                 Assert.Empty(dialogs.Shown);
             }
-        }
-
-        [Fact]
-        public void ExecuteCommitsABatchAsOneUnit()
-        {
-            Assert.True(DatabaseHelper.Execute("INSERT INTO tzSet (Set_Name, Set_Value) VALUES ('batch', 'a'); INSERT INTO tzSet (Set_Name, Set_Value) VALUES ('batch', 'b')"));
-
-            Assert.Equal("2", DatabaseHelper.GetString("SELECT COUNT(*) FROM tzSet WHERE Set_Name = 'batch'"));
         }
 
         [Fact]

@@ -93,7 +93,6 @@ namespace DevExpress.XtraEditors
         }
 
         protected override void OnTextChanged(System.EventArgs e) { FitToText(); Invalidate(); base.OnTextChanged(e); }
-        protected override void OnFontChanged(System.EventArgs e) { FitToText(); base.OnFontChanged(e); }
         protected override void OnResize(System.EventArgs e) { if (_AutoSizeMode == LabelAutoSizeMode.Vertical) FitToText(); Invalidate(); base.OnResize(e); }
 
         protected override void OnPaint(PaintEventArgs e)
