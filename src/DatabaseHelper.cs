@@ -380,6 +380,7 @@ namespace AutoUpdate
                     catch (Exception ex)
                     {
                         tran.Rollback();
+                        ret = "";
 
                         MessageBox.Show(ex.Message);
 

@@ -7,6 +7,7 @@ using DevExpress.UserSkins;
 using System.Diagnostics;
 using System.IO;
 using System.Net.NetworkInformation;
+using System.Configuration;
 
 namespace AutoUpdate
 {
@@ -24,7 +25,7 @@ namespace AutoUpdate
 
             string inipath = Directory.GetCurrentDirectory() + "\\Version.ini";
 
-            AppConfig.ConnectString = @"Server= db.update-server.example,14331;database=ELNONIA;uid=<DB_USER>;pwd=<DB_PASSWORD>";
+            AppConfig.ConnectString = ConfigurationManager.ConnectionStrings["ConnectString"].ConnectionString;
 
             AppConfig.CurrentVersion = Cini.IniRead("CONFIG", "Version", @inipath);
 
@@ -44,9 +45,10 @@ namespace AutoUpdate
                 Process[] ps = Process.GetProcesses();
                 foreach (Process p in ps)
                 {
-                    if (p.ProcessName.StartsWith("YR_Note"))
+                    if (p.ProcessName.StartsWith("YR_Note") || p.ProcessName.StartsWith("YR_BC_Management"))
                     {
                         p.Kill();
+                        p.WaitForExit();
                     }
                 }
 

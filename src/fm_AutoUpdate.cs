@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
+using System.Configuration;
 using DevExpress.XtraEditors;
 
 namespace AutoUpdate
@@ -28,7 +29,7 @@ namespace AutoUpdate
                 {
                     string ServerFileName = AppConfig.FtpUrl + ftpFileList[i];               // 접속할 서버 주소 경로
                     FtpWebRequest clsRequest = (FtpWebRequest)WebRequest.Create(new Uri(ServerFileName));
-                    clsRequest.Credentials = new NetworkCredential("<FTP_USER>", "<FTP_PASSWORD>");
+                    clsRequest.Credentials = new NetworkCredential(ConfigurationManager.AppSettings["FtpUser"], ConfigurationManager.AppSettings["FtpPassword"]);
                     clsRequest.KeepAlive = false;
                     clsRequest.Method = WebRequestMethods.Ftp.DownloadFile;      // FTP 옵션은 WebRequestMethods.Ftp 에 모든 메서드가 있다.
 

@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.Data;
 using System.Windows.Forms;
 using Xunit;
@@ -7,7 +8,7 @@ namespace AutoUpdate.Tests
     /// <summary>Runs against the SQL Server stand-in that test.sh starts, reached as Program reaches it.</summary>
     public class DatabaseTests
     {
-        public const string ConnectString = @"Server= db.update-server.example,14331;database=ELNONIA;uid=<DB_USER>;pwd=<DB_PASSWORD>";
+        public static readonly string ConnectString = ConfigurationManager.ConnectionStrings["ConnectString"].ConnectionString;
 
         public DatabaseTests()
         {

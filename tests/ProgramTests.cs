@@ -1,5 +1,8 @@
+using System.Configuration;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -51,18 +54,30 @@ namespace AutoUpdate.Tests
         }
 
         [Fact]
-        public void AnUpdateEndsYRNoteDownloadsTheFilesAndStartsTheProgramOnYes()
+        public void AnUpdateEndsYRNoteAndTheProgramDownloadsTheFilesAndStartsItOnYes()
         {
             File.Delete(Exe);
             Process note = StartNamed("YR_Note_test");
+            Process running = StartNamed("YR_BC_Management_old");
 
             Dialogs dialogs = RunMain("1.0", "2.0", "ftp://localhost:2121/", DialogResult.Yes);
 
             Assert.True(note.WaitForExit(5000));
+            Assert.True(running.WaitForExit(5000));
             Assert.Equal(new[] { "업데이트가 완료 되었습니다.\r실행하시겠습니까?" }, dialogs.Shown);
             Assert.Equal("2.0", Cini.IniRead("CONFIG", "Version", Ini));
             Assert.True(File.Exists(Exe));
             Assert.True(Started());
+        }
+
+        [Fact]
+        public void TheAccountsAreReadFromTheSettingsAndNotBuiltIntoTheProgram()
+        {
+            Encoding bytes = Encoding.GetEncoding(28591);
+            string program = bytes.GetString(File.ReadAllBytes(typeof(Program).Assembly.Location));
+
+            foreach (string secret in new[] { new SqlConnectionStringBuilder(DatabaseTests.ConnectString).Password, ConfigurationManager.AppSettings["FtpPassword"] })
+                Assert.DoesNotContain(bytes.GetString(Encoding.Unicode.GetBytes(secret)), program);
         }
 
         [Fact]
