@@ -66,17 +66,8 @@ namespace AutoUpdate
         /// </summary>
         private static DataTable GetdT_P(string pQuery, string pConn, Boolean pMsg)
         {
-            string pQueryTemp = "";
-
             // The full-width underscore and equals characters are rewritten to "|||" and "==="
-            // before the query runs, so callers may embed them as markers. This temp copy adds a
-            // line break before each "|||" for readable output, but it is never printed here.
-            pQueryTemp = pQuery.Replace("＿", "\r\n|||");
-            pQueryTemp = pQueryTemp.Replace("＝", "===");
-
-
-            // Only this rewritten pQuery is sent to the server; pQueryTemp never reaches SQL
-            // Server.
+            // before the query runs, so callers may embed them as markers.
             pQuery = pQuery.Replace("＿", "|||");
             pQuery = pQuery.Replace("＝", "===");
 
@@ -436,12 +427,10 @@ namespace AutoUpdate
         /// </summary>
         public static string[] cboGetQueryComboTable(string pStr)
         {
-            string[] temp = new string[3];
-            temp[0] = "";
-            temp[1] = "";
-            temp[2] = "";
-
-            string[] ret = temp;
+            string[] ret = new string[3];
+            ret[0] = "";
+            ret[1] = "";
+            ret[2] = "";
 
             if (pStr == "입고타입" || pStr == "조달구분" || pStr == "단위" || pStr == "출고타입"|| pStr == "출하타입" || pStr == "IC" || pStr == "대분류" || pStr == "설비관리유형" || pStr == "설비적용유형" || pStr == "출고요청서" || pStr == "자재출하반품" || pStr == "수입검사_진행" || pStr == "합불" || pStr == "EOL외출하" || pStr =="적용사양" || pStr == "검사구분" || pStr == "고객사" || pStr == "주관부서" || pStr == "개발상태" || pStr == "검사유무" || pStr == "관련부서" || pStr =="공정코드" || pStr == "4M구분" || pStr == "변경목적" || pStr == "계량구분" || pStr == "4M고객사" || pStr == "접수자검토의견" || pStr == "승인자검토의견" || pStr == "고객사신고" || pStr == "고객사승인" || pStr == "반영상태" || pStr == "고객품질등록유무" || pStr == "발생장소" || pStr == "발생유형" || pStr == "귀책처" || pStr == "개선대상" || pStr == "중요도" || pStr == "개선결과" || pStr == "NCR구분" || pStr == "NCR발생현상" || pStr == "NCR발행유무" || pStr == "NCR대책" || pStr == "유효성검사결과" || pStr == "NCR발생장소" || pStr == "개발고객사" || pStr == "MDT회의" || pStr == "배포" || pStr == "제품구분" ||  pStr == "개발일정분류" || pStr == "개발일정양식타입" || pStr == "PI오더상태" || pStr == "PI운송방법" || pStr == "PI수금조건" || pStr == "PI포장" || pStr == "PI선적일" || pStr == "PI거래조건" || pStr == "불량발생처" || pStr == "검사형태" || pStr == "검사도구" || pStr == "검사항목"  || pStr == "검사주기" || pStr == "구분" || pStr == "설비분류" || pStr == "연산자" || pStr == "L_Level" || pStr == "고장유형" || pStr == "PI은행정보" || pStr == "Null" || pStr == "Null" || pStr == "Null" )
             {
@@ -471,12 +460,10 @@ namespace AutoUpdate
         /// </summary>
         public static string[] cboGetQuery(string pString)
         {
-            string[] temp = new string[3];
-            temp[0] = "";
-            temp[1] = "";
-            temp[2] = "";
-
-            string[] ret = temp;
+            string[] ret = new string[3];
+            ret[0] = "";
+            ret[1] = "";
+            ret[2] = "";
 
             string f = "";
             string v = "";
