@@ -22,7 +22,7 @@ namespace AutoUpdate
             StringBuilder SectionValue = new StringBuilder(2000);
             // A missing key or file yields the empty default. Values longer than the
             // 2000-character buffer come back cut short.
-            int i = GetPrivateProfileString(Section, Key, "", SectionValue, 2000, PathFile);
+            GetPrivateProfileString(Section, Key, "", SectionValue, 2000, PathFile);
             return SectionValue.ToString();
         }
     }
